@@ -43,7 +43,7 @@ namespace SNSHelper.Kaixin001
             int flagNum = Convert.ToInt32(flag);
             if (flagNum < DriveAwayRetMsg.Length)
             {
-                msg = DriveAwayRetMsg[flagNum].Replace("{tname}", tname + "(" + tuid + ")").Replace("{tsex}", tsex == SEX.MALE ? "他" : "她");
+                msg = DriveAwayRetMsg[flagNum].Replace("{tname}", tname + "(" + tuid + ")").Replace("{tsex}", tsex == SEX.BOY ? "他" : "她");
             }
             return msg;
         }
@@ -141,7 +141,7 @@ namespace SNSHelper.Kaixin001
             int flagNum = Convert.ToInt32(flag) * 3 + tann; //又分是成功入住还是赶走房客，各自对应三种情况
             if (flagNum < StayHouseNewRetMsg.Length)
             {
-                msg = StayHouseNewRetMsg[flagNum].Replace("{cash}", cash).Replace("{staycash}", staycash).Replace("{fname}", fname + "(" + fuid + ")").Replace("{tname}", tname + "(" + tuid + ")").Replace("{fsex}", fsex == SEX.MALE ? "他" : "她");
+                msg = StayHouseNewRetMsg[flagNum].Replace("{cash}", cash).Replace("{staycash}", staycash).Replace("{fname}", fname + "(" + fuid + ")").Replace("{tname}", tname + "(" + tuid + ")").Replace("{fsex}", fsex == SEX.BOY ? "他" : "她");
             }
             return msg;
         }

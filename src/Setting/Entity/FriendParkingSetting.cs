@@ -1,0 +1,10 @@
+/*
+ * Per-friend section of the parking game. It holds no options yet; the settings file keeps an
+ * empty element for it.
+ */
+namespace SNSHelper.Setting.Entity
+{
+    public class FriendParkingSetting
+    {
+    }
+}
