@@ -61,10 +61,10 @@ namespace SNSHelper.Common
                 if (!pi.CanRead || pi.GetIndexParameters().Length > 0)
                     continue;
                 XmlElement child = node.OwnerDocument.CreateElement(pi.Name);
-                if (pi.PropertyType == typeof(string) || pi.PropertyType.IsValueType)
+                object value = pi.GetValue(entity, null);
+                if ((pi.PropertyType == typeof(string) || pi.PropertyType.IsValueType) && !string.IsNullOrEmpty(Convert.ToString(value)))
                 {
-                    object value = pi.GetValue(entity, null);
-                    child.InnerText = value == null ? string.Empty : value.ToString();
+                    child.InnerText = value.ToString();
                 }
                 node.AppendChild(child);
             }
