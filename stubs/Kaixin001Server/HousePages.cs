@@ -1,6 +1,6 @@
 /*
  * Part of the stand-in for www.kaixin001.com (stubs/Kaixin001Server), not the site itself.
- * The house game (aid 1062). The world's House element holds the account's cash, total assets,
+ * The house game (aid 1062). A new player gets a starter room. The world's House element holds the account's cash, total assets,
  * city, jobdone date and its Room elements; a Room holds the Resident elements of the people
  * staying in it. Where an account stays is found from the rooms: in its own room, in a friend's
  * room, or nowhere (on the street). The day's jobs are the world's Jobs/Job elements.
@@ -61,7 +61,8 @@ namespace Kaixin001Server
                 room.SetAttribute("floor", "1");
                 room.SetAttribute("price", "10000");
                 house.AppendChild(room);
-                AddResident(room, account.GetAttribute("uid"));
+                if (ResidentOf(account.GetAttribute("uid")) == null)
+                    AddResident(room, account.GetAttribute("uid"));
             }
             return house;
         }
