@@ -314,14 +314,9 @@ namespace Kaixin001Server
             return Page.Html(string.Format("<script>parent.driveaway_ret({0},{1});</script>", tuid, flag));
         }
 
-        private bool JobDoneToday(XmlElement account)
-        {
-            return House(account).GetAttribute("jobdone") == DateTime.Today.ToString("yyyy-MM-dd");
-        }
-
         private Page JobsList(PageRequest r)
         {
-            if (JobDoneToday(r.Account))
+            if (World.IsToday(House(r.Account), "jobdone"))
                 return Page.Document("打工", "你今天已经打过工了，休息一下吧，别累坏了！");
             StringBuilder body = new StringBuilder();
             foreach (XmlElement job in World.Document.SelectNodes("/World/Jobs/Job"))
@@ -336,11 +331,11 @@ namespace Kaixin001Server
         {
             XmlElement job = (XmlElement)World.Document.SelectSingleNode("/World/Jobs/Job[@id='" + r["petid"] + "']");
             int flag = 2;
-            if (r.VerifyOk && job != null && !JobDoneToday(r.Account))
+            if (r.VerifyOk && job != null && !World.IsToday(House(r.Account), "jobdone"))
             {
                 flag = 0;
                 World.Add(House(r.Account), "cash", World.Int(job, "pay"));
-                House(r.Account).SetAttribute("jobdone", DateTime.Today.ToString("yyyy-MM-dd"));
+                World.Today(House(r.Account), "jobdone");
             }
             return Page.Html(string.Format("<script>parent.dojob_ret({0},{1});</script>", r["petid"], flag));
         }

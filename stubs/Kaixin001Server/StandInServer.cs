@@ -34,6 +34,7 @@ namespace Kaixin001Server
             listener.Prefixes.Add(string.Format("http://*:{0}/", port));
             new SessionPages(this);
             new HousePages(this);
+            new SlavePages(this);
         }
 
         public World World

@@ -19,10 +19,10 @@ namespace Kaixin001Server
         public World(string xml)
         {
             doc.LoadXml(xml);
-            // Stay times are given in seconds; they are kept as the moment the stay began.
-            foreach (XmlElement resident in doc.SelectNodes("//Resident"))
+            // How long ago something began is given in seconds (stay); it is kept as the moment.
+            foreach (XmlElement element in doc.SelectNodes("//*[@stay]"))
             {
-                SetSince(resident, DateTime.Now.AddSeconds(-Int(resident, "stay")));
+                SetSince(element, DateTime.Now.AddSeconds(-Int(element, "stay")));
             }
         }
 
@@ -109,6 +109,19 @@ namespace Kaixin001Server
             int n;
             int.TryParse(element.GetAttribute(name), out n);
             return n;
+        }
+
+        /// <summary>
+        /// Whether the attribute holds today's date, as Today writes it.
+        /// </summary>
+        public static bool IsToday(XmlElement element, string name)
+        {
+            return element.GetAttribute(name) == DateTime.Today.ToString("yyyy-MM-dd");
+        }
+
+        public static void Today(XmlElement element, string name)
+        {
+            element.SetAttribute(name, DateTime.Today.ToString("yyyy-MM-dd"));
         }
 
         public static void Add(XmlElement element, string name, int amount)
