@@ -35,6 +35,7 @@ namespace Kaixin001Server
             new SessionPages(this);
             new HousePages(this);
             new SlavePages(this);
+            new BitePages(this);
         }
 
         public World World
