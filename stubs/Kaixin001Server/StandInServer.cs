@@ -36,6 +36,7 @@ namespace Kaixin001Server
             new HousePages(this);
             new SlavePages(this);
             new BitePages(this);
+            new TrueManPages(this);
         }
 
         public World World

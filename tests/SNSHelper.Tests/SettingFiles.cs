@@ -5,8 +5,8 @@ using SNSHelper.Setting.Provider;
 namespace SNSHelper.Tests
 {
     /// <summary>
-    /// Writes or removes the settings files in the base folder and drops the providers' cached
-    /// copies, so the next read loads from disk.
+    /// Writes or removes a settings file in the base folder and drops its provider's cached copy,
+    /// so the next read loads from disk.
     /// </summary>
     static class SettingFiles
     {
@@ -21,9 +21,12 @@ namespace SNSHelper.Tests
                 File.Delete(PathOf(fileName));
             else
                 File.WriteAllText(PathOf(fileName), xml);
-            AppSettingProvider.AppSetting = null;
-            TrueManActionProvider.TrueManActions = null;
-            WallQAProvider.WallQAs = null;
+            if (fileName == AppSettingProvider.SNSAppSettingFileName)
+                AppSettingProvider.AppSetting = null;
+            else if (fileName == TrueManActionProvider.TrueManActionFileName)
+                TrueManActionProvider.TrueManActions = null;
+            else
+                WallQAProvider.WallQAs = null;
         }
     }
 }
