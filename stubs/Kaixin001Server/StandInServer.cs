@@ -37,6 +37,7 @@ namespace Kaixin001Server
             new SlavePages(this);
             new BitePages(this);
             new TrueManPages(this);
+            new WallPages(this);
         }
 
         public World World
