@@ -245,7 +245,7 @@ namespace Kaixin001Server
                 n++;
                 string uid = friend.GetAttribute("uid");
                 body.AppendFormat("<input type=hidden id=gender_{0} value=\"{1}\">\n", n, friend.GetAttribute("sex") == "女" ? "1" : "0");
-                body.AppendFormat("<div class=\"l\"><img src=\"http://pic.kaixin001.com.cn/logo/{0}_50.jpg\" /></div>\n", uid);
+                body.AppendFormat("<div class=\"l\"><img src=\"{0}\" /></div>\n", World.Logo50(uid));
                 body.AppendFormat("<div class=\"l\" style=\"width:8em;\"><a href=\"javascript:gotoUser({0});\" class=\"sl\">{1}</a></div>\n", uid, friend.GetAttribute("name"));
                 string level = Joined(friend) ? "(级别：" + Bite(friend).GetAttribute("level") + ")" : "(未加入)";
                 if (restable)

@@ -221,7 +221,7 @@ namespace Kaixin001Server
                     continue;
                 n++;
                 body.AppendFormat("<input name=\"gender\" type=\"hidden\" id=gender_{0} value=\"{1}\">\n", n, friend.GetAttribute("sex") == "女" ? "1" : "0");
-                body.AppendFormat("<div class=\"l\"><img src=\"http://pic.kaixin001.com.cn/logo/{0}_50.jpg\" /></div>\n", uid);
+                body.AppendFormat("<div class=\"l\"><img src=\"{0}\" /></div>\n", World.Logo50(uid));
                 body.AppendFormat("<div class=\"l\"><a href=\"javascript:gotoUser({0});\" class=\"sl\">{1}</a></div>\n", uid, friend.GetAttribute("name"));
             }
             return Page.Html(body.ToString());

@@ -110,8 +110,8 @@ namespace Kaixin001Server
             foreach (XmlElement friend in server.World.Friends(r.Account))
             {
                 string uid = friend.GetAttribute("uid");
-                body.AppendFormat("<div class=\"fri\"><a href=\"/home/?uid={0}\"><img src=\"http://pic.kaixin001.com.cn/logo/{0}_50.jpg\" /></a><a href=\"/home/?uid={0}\" class=\"sl\">{1}</a></div>\n",
-                    uid, friend.GetAttribute("name"));
+                body.AppendFormat("<div class=\"fri\"><a href=\"/home/?uid={0}\"><img src=\"{2}\" /></a><a href=\"/home/?uid={0}\" class=\"sl\">{1}</a></div>\n",
+                    uid, friend.GetAttribute("name"), World.Logo50(uid));
             }
             return Page.Document("我的好友", body.ToString());
         }

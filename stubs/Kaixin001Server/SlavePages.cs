@@ -178,8 +178,8 @@ namespace Kaixin001Server
             {
                 if (BuyRefusal(r, friend) == "error11")
                     continue;
-                body.AppendFormat("<div><a href=\"javascript:gotouser({0});\"><img src=\"http://pic.kaixin001.com.cn/logo/{0}_50.jpg\" /></a> <strong>{1}</strong> (价格：￥{2})</div>\n",
-                    friend.GetAttribute("uid"), friend.GetAttribute("name"), Slave(friend).GetAttribute("price"));
+                body.AppendFormat("<div><a href=\"javascript:gotouser({0});\"><img src=\"{3}\" /></a> <strong>{1}</strong> (价格：￥{2})</div>\n",
+                    friend.GetAttribute("uid"), friend.GetAttribute("name"), Slave(friend).GetAttribute("price"), World.Logo50(friend.GetAttribute("uid")));
             }
             return Page.Html(body.ToString());
         }

@@ -104,6 +104,14 @@ namespace Kaixin001Server
             return game;
         }
 
+        /// <summary>
+        /// The address of an account's 50px logo, the same on every page.
+        /// </summary>
+        public static string Logo50(string uid)
+        {
+            return "http://pic.kaixin001.com.cn/logo/" + uid + "_50.jpg";
+        }
+
         public static int Int(XmlElement element, string name)
         {
             int n;
