@@ -124,7 +124,7 @@ namespace SNSHelper.Tests
 
                 // Room 101 holds two and has 张三 and 李四; 李四 and 王五 are not friends here.
                 StayHouseNewRet full = Opened(site, "1003", out html).StayHouse("1003", "1001", "101");
-                Assert.Equal("王五(1003) 的房子已经住满了，你不能入住！", full.GetReturnMsg("1003", "王五", "张三", SEX.BOY));
+                Assert.Equal("张三(1001) 的房子已经住满了，你不能入住！", full.GetReturnMsg("1003", "王五", "张三", SEX.BOY));
                 Assert.Equal("1", Opened(site, "1002", out html).StayHouse("1002", "1003", "301").flag);
             }
         }
