@@ -133,9 +133,10 @@ namespace SNSHelper.Common
         /// <param name="userAgent">
         /// 自定义userAgent，为空时也有默认userAgent
         /// </param>
-        public HttpHelper(string contentType, string accept, string userAgent)
+        public HttpHelper(string contentType, string accept, string userAgent) : this()
         {
-            // The three values are stored exactly as passed and replace the field defaults.
+            // Starts with an empty container like the default constructor; the three values are
+            // stored exactly as passed and replace the field defaults.
             this.contentType = contentType;
             this.accept = accept;
             this.userAgent = userAgent;
@@ -205,9 +206,12 @@ namespace SNSHelper.Common
                     // page methods.
                     var response = (HttpWebResponse)request.GetResponse();
                     Stream stream = response.GetResponseStream();
-                    // The image is decoded from the response stream; content that is not an image
-                    // throws and ends up in the catch.
-                    var bitmap = new Bitmap(stream);
+                    // A bitmap reads its stream for as long as it lives, so it is decoded from an
+                    // in-memory copy that stays open; content that is not an image throws and ends
+                    // up in the catch.
+                    var memory = new MemoryStream();
+                    stream.CopyTo(memory);
+                    var bitmap = new Bitmap(memory);
                     stream.Close();
                     return bitmap;
                 }
@@ -233,9 +237,11 @@ namespace SNSHelper.Common
         public string GetHtml(string url, string postData, bool isPost, CookieContainer cookieContainer)
         {
             // A null or empty postData makes this a plain GET and isPost is ignored, so a POST
-            // with no body is never sent.
+            // with no body is never sent. A GET carries postData in its query string.
             if (string.IsNullOrEmpty(postData))
                 return GetHtml(url, cookieContainer);
+            if (!isPost)
+                return GetHtml(url + (url.Contains("?") ? "&" : "?") + postData, cookieContainer);
 
             int i = maxTry;  // 请求失败，延时请求的次数
             // i-- > 0 tests before it decrements, so the loop runs exactly maxTry times: with 3, i
@@ -477,8 +483,10 @@ namespace SNSHelper.Common
                             string newLocation = getNewLocation(uri, location);
                             if (!string.IsNullOrEmpty(newLocation))
                             {
-                                // Each hop is a new GET call with its own delay and retry budget,
-                                // and the body of the 302 response is never read.
+                                // Each hop is a new GET call with its own delay and retry budget.
+                                // The 302 response is closed unread, so its connection is free
+                                // for the hop.
+                                response.Close();
                                 return GetHtml302(newLocation);
                             }
                         }
@@ -510,9 +518,12 @@ namespace SNSHelper.Common
         /// <returns>返回请求网页的HTML，失败返回string.Empty</returns>
         public string GetHtml302(string url, string postData, bool isPost)
         {
-            // Without post data the call is handed over entirely to the GET version.
+            // Without post data the call is handed over entirely to the GET version, and so is a
+            // GET, with postData in its query string.
             if (string.IsNullOrEmpty(postData))
                 return GetHtml302(url);
+            if (!isPost)
+                return GetHtml302(url + (url.Contains("?") ? "&" : "?") + postData);
 
             int i = maxTry;  // 最多重试3次
             while (i-- > 0)
@@ -563,7 +574,8 @@ namespace SNSHelper.Common
                             if (!string.IsNullOrEmpty(newLocation))
                             {
                                 // The redirect target is fetched by GET, and the post data is not
-                                // sent again.
+                                // sent again; the 302 response is closed first, as above.
+                                response.Close();
                                 return GetHtml302(newLocation);
                             }
                         }
@@ -593,26 +605,28 @@ namespace SNSHelper.Common
         /// </summary>
         private string getNewLocation(string uri, string location)
         {
-            if (location.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase))
+            // The scheme of the page that redirected, kept for a Location given without one.
+            string scheme = uri.StartsWith("https://", StringComparison.CurrentCultureIgnoreCase) ? "https://" : "http://";
+            if (location.StartsWith("http://", StringComparison.CurrentCultureIgnoreCase) || location.StartsWith("https://", StringComparison.CurrentCultureIgnoreCase))
             {
                 return location;
             }
             else if (location.StartsWith("/"))
             {
-                string host = ContentHelper.GetMidString(uri, "http://", "/");
+                string host = ContentHelper.GetMidString(uri, scheme, "/");
                 // When no host is found, the location is appended to the whole uri.
                 if (string.IsNullOrEmpty(host))
                     return uri + location;
                 else
-                    return "http://" + host + location;
+                    return scheme + host + location;
             }
             else if (location.StartsWith("?"))
             {
-                string host = ContentHelper.GetMidString(uri, "http://", "?");
+                string host = ContentHelper.GetMidString(uri, scheme, "?");
                 if (string.IsNullOrEmpty(host))
                     return uri + location;
                 else
-                    return "http://" + host + location;
+                    return scheme + host + location;
             }
             else
             {

@@ -89,6 +89,25 @@ namespace SNSHelper.Tests
         }
 
         [Fact]
+        public void HelperWithItsOwnHeadersKeepsTheSessionFollowsRedirectsAndSendsGetData()
+        {
+            using (StandIn site = new StandIn())
+            {
+                HttpHelper http = new HttpHelper("application/x-www-form-urlencoded", "*/*", "SNSHelper");
+                http.NetworkDelay = 0;
+                http.MaxTry = 1;
+                http.ProxyServer = site.Setting.ProxyServer;
+                http.ProxyPort = site.Setting.ProxyPort;
+                http.GetHtml("http://www.kaixin001.com/login/login.php", "email=zhangsan%40example.com&password=zs123456", true);
+                Assert.Contains("咬人", http.GetHtml("http://www.kaixin001.com/app/app.php", "aid=1048", false));
+                Assert.Contains("买房子", http.GetHtml302("http://www.kaixin001.com/app/app.php", "aid=1062", false));
+                // Each redirect lets its answer go, so the next one still gets a connection.
+                for (int i = 0; i < 3; i++)
+                    Assert.Contains("买房子", http.GetHtml302("http://www.kaixin001.com/house/changecity.php", "city=", true));
+            }
+        }
+
+        [Fact]
         public void LockedAccountIsMarkedAsThrottled()
         {
             using (StandIn site = new StandIn(w => w.AccountByUid("1002").SetAttribute("locked", "1")))
