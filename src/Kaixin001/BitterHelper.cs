@@ -122,13 +122,12 @@ namespace SNSHelper.Kaixin001
             // Loads the game's app page; its text feeds every field read below.
             string returnMsg = httpHelper.GetHtml(AppHelperBase.AppUrl + AppID);
             // A login-page title means the session has lapsed, so it logs in once and reloads. If
-            // Login fails the method returns quietly, leaving verify and MyBitterInfo as they
-            // were.
+            // Login fails the method throws, like the other read failures below.
             if (returnMsg.Contains("<title>登录 - 开心网</title>"))
             {
                 if (!Login())
                 {
-                    return;
+                    throw new Exception("登录失败！");
                 }
 
                 returnMsg = httpHelper.GetHtml(AppHelperBase.AppUrl + AppID);
@@ -169,11 +168,10 @@ namespace SNSHelper.Kaixin001
             string rewardCreditString = ContentHelper.GetMidString(returnMsg, "<li><span>人缘指数：", "</ul>");
             if (!string.IsNullOrEmpty(rewardCreditString))
             {
-                // A rest link inside the block means the player is resting in someone's room; the
-                // id is stored only when positive.
+                // A rest link inside the block means the player is resting in someone's room;
+                // without one the id is -1, so a rest that has ended is not kept.
                 int restUID = ContentHelper.GetMidInteger(rewardCreditString, "index.php?touid=", "\">");
-                if (restUID > 0)
-                    MyBitterInfo.restUID = restUID;
+                MyBitterInfo.restUID = restUID;
 
                 // The label is put back in front because the next lookup searches for it, and
                 // NoHtml strips the tags so the labels sit next to plain text.
@@ -217,18 +215,15 @@ namespace SNSHelper.Kaixin001
                 else if (MyBitterInfo.statusString.Contains("正常"))
                     MyBitterInfo.bitterStatus = BitterStatus.Normal;
 
-                // Rest details are parsed only when a rest link was found. restAgree is only ever
-                // set to true here.
+                // Rest details are parsed only when a rest link was found. restAgree is read
+                // afresh for each rest, so an earlier rest's agreement is not carried over.
                 if (restUID > 0)
                 {
                     MyBitterInfo.restName = ContentHelper.GetMidString(MyBitterInfo.statusString, "正在", "的房间休息");
                     // The rest time is the text between the opening bracket and the first Chinese
                     // comma, converted by TimeStr2Int.
                     MyBitterInfo.restTime = ContentHelper.TimeStr2Int(ContentHelper.GetMidString(MyBitterInfo.statusString, "的房间休息(", "，"));
-                    if (MyBitterInfo.statusString.Contains("，对方已同意)"))
-                    {
-                        MyBitterInfo.restAgree = true;
-                    }
+                    MyBitterInfo.restAgree = MyBitterInfo.statusString.Contains("，对方已同意)");
                 }
             }
             // An agree(...) call on the page marks a friend asking to rest in the player's room;
@@ -553,9 +548,17 @@ namespace SNSHelper.Kaixin001
             }
 
             JsonTextParser parser = new JsonTextParser();
-            JsonObject obj = parser.Parse(content);
-            // If the reply is not a JSON object, col is null and both lookups below throw, which
-            // sets ret to the error word and prompt to empty.
+            JsonObject obj = null;
+            try
+            {
+                obj = parser.Parse(content);
+            }
+            catch (Exception)
+            {
+            }
+            // If the reply is not JSON, such as an error or login page, or not a JSON object, col
+            // is null and both lookups below throw, which sets ret to the error word and prompt to
+            // empty.
             JsonObjectCollection col = obj as JsonObjectCollection;
 
             try

@@ -320,7 +320,7 @@ namespace SNSHelper.Kaixin001
             }
             // A script that shows any errorN element ends the purchase. For example, display =
             // "block" on error52 returns -2, and any other number returns -1.
-            Match m = Regex.Match(html, @"\$\(""error(\d+)""\).style\.display *=* ""block""");
+            Match m = Regex.Match(html, @"\$\(""error(\d+)""\).style\.display *= *""block""");
             int resultCode;
             if (m.Success)
             {

@@ -229,9 +229,8 @@ namespace SNSHelper.Kaixin001
             // Turns the script literal back into JSON text: for example, {\"a\":1} becomes
             // {"a":1}. Escaped quotes are replaced before doubled backslashes.
             ajData = ajData.Replace("\\\"", "\"").Replace("\\\\", "\\");
-            // A missing key, a wrong type or a parse error anywhere in this block is swallowed.
-            // The method then returns true if trueManInfo is set, and that object can be an
-            // earlier one or a partly filled new one.
+            // A missing key, a wrong type or a parse error anywhere in this block ends the method
+            // with false and errMsg set.
             try
             {
                 JsonTextParser parser = new JsonTextParser();
@@ -366,6 +365,8 @@ namespace SNSHelper.Kaixin001
             }
             catch (Exception)
             {
+                errMsg = "读取虚拟朋友信息出错";
+                return false;
             }
 
             return trueManInfo != null;
@@ -452,7 +453,7 @@ namespace SNSHelper.Kaixin001
             httpHelper.GetHtml302("http://www.kaixin001.com/trueman/add_dlg.php", para, true);
             if (!string.IsNullOrEmpty(rename))
             {
-                para = string.Format("tname={0}&verify={1}&action=4&do=name&roleid={2}&rsubmit=", rename, verify, roleid);
+                para = string.Format("tname={0}&verify={1}&action=4&do=name&roleid={2}&rsubmit=", HttpHelper.EncodePostData(rename), verify, roleid);
                 httpHelper.GetHtml302("http://www.kaixin001.com/trueman/add_dlg.php", para, true);
             }
 

@@ -713,7 +713,7 @@ namespace SNSHelper.Kaixin001
                         {
                             if (!html.Contains(@"document.location = ""/!walls/!escape_dialog.php"))
                             {
-                                int nRet = parseErrorPage(content, out errMsg);
+                                int nRet = parseErrorPage(html, out errMsg);
                                 if (nRet == 30)
                                 {
                                     return true;
@@ -754,7 +754,7 @@ namespace SNSHelper.Kaixin001
                         {
                             if (!html.Contains(@"document.location = ""/!walls/!escape_dialog.php"))
                             {
-                                int nRet = parseErrorPage(content, out errMsg);
+                                int nRet = parseErrorPage(html, out errMsg);
                                 if (nRet == 30)
                                 {
                                     return true;

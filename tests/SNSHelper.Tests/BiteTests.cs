@@ -101,16 +101,28 @@ namespace SNSHelper.Tests
                 zhang.AgreeRest("1003", "1");
                 wang.GetBitterDetails(false);
                 Assert.True(wang.MyBitterInfo.restAgree);
+                // A new rest that 张三 has not agreed to yet.
+                Assert.Equal("1", wang.GoRecover("1001").ret);
+                wang.GetBitterDetails(false);
+                Assert.False(wang.MyBitterInfo.restAgree);
 
                 zhang.AgreeRest("1003", "0");
-                wang = Opened(site, "1003");
+                wang.GetBitterDetails(false);
                 Assert.Equal(BitterStatus.Normal, wang.MyBitterInfo.bitterStatus);
+                Assert.Equal(-1, wang.MyBitterInfo.restUID);
 
                 Assert.Equal("1", wang.DoProtect("1003").ret);
                 ReturnResult tooTired = wang.DoProtect("1003");
                 Assert.Equal("65011101", tooTired.ret);
                 wang.GetBitterDetails(false);
                 Assert.Equal(20, wang.MyBitterInfo.tili);
+
+                // After the session ends the site answers with its login page, which is no JSON.
+                Utility session = site.LoggedIn("1001");
+                BitterHelper expired = new BitterHelper(session);
+                expired.GetBitterDetails(false);
+                session.Logout();
+                Assert.Equal("错误", expired.DoProtect("1001").ret);
             }
         }
     }
