@@ -32,7 +32,10 @@ namespace SNSHelper.Tests
         [Fact]
         public void LoadsAccountsFriendsAndGameSections()
         {
-            SettingFiles.Write(AppSettingProvider.SNSAppSettingFileName, SettingsXml);
+            // A broken file gives no settings to save over it, and is read again once mended.
+            SettingFiles.Write(AppSettingProvider.SNSAppSettingFileName, "<Settings><GlobalSetting>");
+            Assert.Null(AppSettingProvider.AppSetting);
+            File.WriteAllText(SettingFiles.PathOf(AppSettingProvider.SNSAppSettingFileName), SettingsXml);
 
             SNSAppSetting setting = AppSettingProvider.AppSetting;
 

@@ -23,8 +23,8 @@ namespace SNSHelper.Setting.Provider
     public class AppSettingProvider
     {
         /// <summary>
-        /// Cache shared by every caller through AppSetting; it is null until the first read or
-        /// until the setter assigns a value.
+        /// Cache shared by every caller through AppSetting; it is null until a read loads the file
+        /// or until the setter assigns a value.
         /// </summary>
         private static SNSAppSetting appSetting;
         /// <summary>
@@ -32,8 +32,8 @@ namespace SNSHelper.Setting.Provider
         /// </summary>
         public static SNSAppSetting AppSetting
         {
-            // Loads only while the cache is null; see LoadAppSetting for what a failed load leaves
-            // behind.
+            // Loads only while the cache is null; a failed load leaves it null, so this returns null
+            // and the next read tries the file again.
             get
             {
                 if (appSetting == null)
@@ -53,10 +53,9 @@ namespace SNSHelper.Setting.Provider
         /// </summary>
         static void LoadAppSetting()
         {
-            // appSetting is assigned before anything is read, so each early return below leaves a
-            // non-null object whose GlobalSetting or AccountSettings stays unassigned, and later
-            // reads of AppSetting return it without retrying the load.
-            appSetting = new SNSAppSetting();
+            // The settings are cached only once the whole file has been read, so no early return
+            // below leaves defaults in the cache that a save would then write over the file.
+            SNSAppSetting loaded = new SNSAppSetting();
             GlobalSetting gs = new GlobalSetting();
             List<AccountSetting> accountSettings = new List<AccountSetting>();
 
@@ -81,8 +80,8 @@ namespace SNSHelper.Setting.Provider
             }
             catch (Exception ex)
             {
-                // Parse and I/O failures are only logged, and the method returns with neither
-                // GlobalSetting nor AccountSettings assigned.
+                // Parse and I/O failures are only logged, and the method returns with nothing
+                // cached.
                 ExceptionHelper.Record("加载配置文件失败：" + ex.Message);
                 return;
             }
@@ -95,7 +94,7 @@ namespace SNSHelper.Setting.Provider
             // gs has to be filled before the accounts are read, because gs.IsEncryptPassword
             // decides below whether each stored password is decrypted.
             XmlHelper.ConvertToEntity<GlobalSetting>(gsNode, ref gs);
-            appSetting.GlobalSetting = gs;
+            loaded.GlobalSetting = gs;
 
             XmlNode asNode = setXml.DocumentElement.SelectSingleNode("AccountSettings");
             if (asNode == null)
@@ -147,7 +146,8 @@ namespace SNSHelper.Setting.Provider
             }
             // The list is assigned only after every account has been parsed; nothing in the loop
             // is inside a try, so an exception there propagates out of the AppSetting getter.
-            appSetting.AccountSettings = accountSettings;
+            loaded.AccountSettings = accountSettings;
+            appSetting = loaded;
         }
 
         /// <summary>
