@@ -224,11 +224,11 @@ namespace SNSHelper.Setting.Provider
             XmlNode asNode = accountSettingNode.SelectSingleNode("AccountAppSetting");
             if (asNode != null)
             {
-                XmlNode aCarden = asNode.SelectSingleNode("AccountGardenSetting");
-                if (aCarden != null)
+                XmlNode aCgarden = asNode.SelectSingleNode("AccountGardenSetting");
+                if (aCgarden != null)
                 {
                     AccountGardenSetting accountGardenSetting = new AccountGardenSetting();
-                    XmlHelper.ConvertToEntity<AccountGardenSetting>(aCarden, ref accountGardenSetting);
+                    XmlHelper.ConvertToEntity<AccountGardenSetting>(aCgarden, ref accountGardenSetting);
                     accountSetting.AccountAppSetting.AccountGardenSetting = accountGardenSetting;
                 }
                 XmlNode aChouse = asNode.SelectSingleNode("AccountHouseSetting");
@@ -245,11 +245,11 @@ namespace SNSHelper.Setting.Provider
                     XmlHelper.ConvertToEntity<AccountSlaveSetting>(aCslave, ref accountSlaveSetting);
                     accountSetting.AccountAppSetting.AccountSlaveSetting = accountSlaveSetting;
                 }
-                XmlNode aCpark = asNode.SelectSingleNode("AccountParkingSetting");
-                if (aCpark != null)
+                XmlNode aCparking = asNode.SelectSingleNode("AccountParkingSetting");
+                if (aCparking != null)
                 {
                     AccountParkingSetting accountParkingSetting = new AccountParkingSetting();
-                    XmlHelper.ConvertToEntity<AccountParkingSetting>(aCpark, ref accountParkingSetting);
+                    XmlHelper.ConvertToEntity<AccountParkingSetting>(aCparking, ref accountParkingSetting);
                     accountSetting.AccountAppSetting.AccountParkingSetting = accountParkingSetting;
                 }
                 XmlNode aCbitter = asNode.SelectSingleNode("AccountBitterSetting");
@@ -284,11 +284,11 @@ namespace SNSHelper.Setting.Provider
             XmlNode fsNode = friendSettingNode.SelectSingleNode("FriendAppSetting");
             if (fsNode != null)
             {
-                XmlNode aFarden = fsNode.SelectSingleNode("FriendGardenSetting");
-                if (aFarden != null)
+                XmlNode aFgarden = fsNode.SelectSingleNode("FriendGardenSetting");
+                if (aFgarden != null)
                 {
                     FriendGardenSetting friendGardenSetting = new FriendGardenSetting();
-                    XmlHelper.ConvertToEntity<FriendGardenSetting>(aFarden, ref friendGardenSetting);
+                    XmlHelper.ConvertToEntity<FriendGardenSetting>(aFgarden, ref friendGardenSetting);
                     friendSetting.FriendAppSetting.FriendGardenSetting = friendGardenSetting;
                 }
                 XmlNode aFhouse = fsNode.SelectSingleNode("FriendHouseSetting");
@@ -305,11 +305,11 @@ namespace SNSHelper.Setting.Provider
                     XmlHelper.ConvertToEntity<FriendSlaveSetting>(aFslave, ref friendSlaveSetting);
                     friendSetting.FriendAppSetting.FriendSlaveSetting = friendSlaveSetting;
                 }
-                XmlNode aFpark = fsNode.SelectSingleNode("FriendParkingSetting");
-                if (aFpark != null)
+                XmlNode aFparking = fsNode.SelectSingleNode("FriendParkingSetting");
+                if (aFparking != null)
                 {
                     FriendParkingSetting friendParkingSetting = new FriendParkingSetting();
-                    XmlHelper.ConvertToEntity<FriendParkingSetting>(aFpark, ref friendParkingSetting);
+                    XmlHelper.ConvertToEntity<FriendParkingSetting>(aFparking, ref friendParkingSetting);
                     friendSetting.FriendAppSetting.FriendParkingSetting = friendParkingSetting;
                 }
                 XmlNode aFbitter = fsNode.SelectSingleNode("FriendBitterSetting");
