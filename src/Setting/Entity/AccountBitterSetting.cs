@@ -11,7 +11,7 @@ namespace SNSHelper.Setting.Entity
         /// <summary>
         /// int.MaxValue, so by default the timeout is never reached in practice.
         /// </summary>
-        private int restTimeOut = 0x7fffffff;
+        private int restTimeOut = int.MaxValue;
         private bool isAllowAllRest = true;
         private bool isBitterOthers = true;
         /// <summary>
@@ -19,8 +19,8 @@ namespace SNSHelper.Setting.Entity
         /// min ≤ level ≤ max test until the user narrows the range. Setting min above max would let
         /// nothing through.
         /// </summary>
-        private int bitterOtherMaxLevel = 0x7fffffff;
-        private int bitterOtherMinLevel = -2147483648;
+        private int bitterOtherMaxLevel = int.MaxValue;
+        private int bitterOtherMinLevel = int.MinValue;
         private bool isBitterOtherBoy = true;
         private bool isBitterOtherGirl = true;
         private bool isNotBitterMidnight;

@@ -12,7 +12,7 @@ namespace SNSHelper.Setting.Entity
         /// <summary>
         /// int.MaxValue, so any price qualifies as low until a cap is set.
         /// </summary>
-        private int maxPrice4BuyLow = 0x7fffffff;
+        private int maxPrice4BuyLow = int.MaxValue;
         /// <summary>
         /// Starts at 9, the same as MaxSlaveNum below. The two are separate settings and can be set
         /// to different values.
