@@ -105,7 +105,7 @@ namespace SNSHelper.Kaixin001
             // still retry through the refresh link.
             try
             {
-                this.pictureBox1.Image = (Image) this._utility.GetVerifyCode();
+                this.pictureBox1.Image = this._utility.GetVerifyCode();
             }
             catch (Exception)
             {
@@ -130,57 +130,57 @@ namespace SNSHelper.Kaixin001
             base.SuspendLayout();
             this.pictureBox1.Location = new Point(25, 11);
             this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new Size(140, 0x2e);
+            this.pictureBox1.Size = new Size(140, 46);
             this.pictureBox1.TabIndex = 0;
             this.pictureBox1.TabStop = false;
             this.labelX1.BackColor = Color.Transparent;
-            this.labelX1.Location = new Point(0x13, 90);
+            this.labelX1.Location = new Point(19, 90);
             this.labelX1.Name = "labelX1";
-            this.labelX1.Size = new Size(100, 0x15);
+            this.labelX1.Size = new Size(100, 21);
             this.labelX1.TabIndex = 1;
             this.labelX1.Text = "请输入验证码：";
             this.txtVerifyCode.Border.Class = "TextBoxBorder";
             this.txtVerifyCode.ImeMode = ImeMode.Disable;
-            this.txtVerifyCode.Location = new Point(0x6d, 90);
+            this.txtVerifyCode.Location = new Point(109, 90);
             this.txtVerifyCode.Name = "txtVerifyCode";
-            this.txtVerifyCode.Size = new Size(50, 0x15);
+            this.txtVerifyCode.Size = new Size(50, 21);
             this.txtVerifyCode.TabIndex = 2;
             this.txtVerifyCode.KeyDown += new KeyEventHandler(this.txtVerifyCode_KeyDown);
             this.btnLogin.AccessibleRole = AccessibleRole.PushButton;
             this.btnLogin.ColorTable = eButtonColor.BlueWithBackground;
-            this.btnLogin.Location = new Point(0xa5, 90);
+            this.btnLogin.Location = new Point(165, 90);
             this.btnLogin.Name = "btnLogin";
-            this.btnLogin.Size = new Size(0x35, 0x15);
+            this.btnLogin.Size = new Size(53, 21);
             this.btnLogin.TabIndex = 3;
             this.btnLogin.Text = "登录";
             this.btnLogin.Click += new EventHandler(this.btnLogin_Click);
             this.linkLabel1.AutoSize = true;
             this.linkLabel1.BackColor = Color.Transparent;
-            this.linkLabel1.Location = new Point(0x16, 0x42);
+            this.linkLabel1.Location = new Point(22, 66);
             this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new Size(0x59, 12);
+            this.linkLabel1.Size = new Size(89, 12);
             this.linkLabel1.TabIndex = 5;
             this.linkLabel1.TabStop = true;
             this.linkLabel1.Text = "看不清？换一张";
             this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
-            this.countDownTimer.Interval = 0x3e8;
+            this.countDownTimer.Interval = 1000;
             this.countDownTimer.Tick += new EventHandler(this.countDownTimer_Tick);
             this.labelX2.BackColor = Color.Transparent;
-            this.labelX2.Location = new Point(0x13, 120);
+            this.labelX2.Location = new Point(19, 120);
             this.labelX2.Name = "labelX2";
-            this.labelX2.Size = new Size(0x7c, 0x15);
+            this.labelX2.Size = new Size(124, 21);
             this.labelX2.TabIndex = 6;
             this.labelX2.Text = "验证码输入倒计秒：";
             this.labelXCountDown.BackColor = Color.Transparent;
-            this.labelXCountDown.Font = new Font("SimSun", 9f, FontStyle.Bold, GraphicsUnit.Point, 0x86);
+            this.labelXCountDown.Font = new Font("SimSun", 9f, FontStyle.Bold, GraphicsUnit.Point, 134);
             this.labelXCountDown.ForeColor = Color.Red;
-            this.labelXCountDown.Location = new Point(0x85, 120);
+            this.labelXCountDown.Location = new Point(133, 120);
             this.labelXCountDown.Name = "labelXCountDown";
-            this.labelXCountDown.Size = new Size(0x43, 0x15);
+            this.labelXCountDown.Size = new Size(67, 21);
             this.labelXCountDown.TabIndex = 7;
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0xed, 0x99);
+            base.ClientSize = new Size(237, 153);
             base.Controls.Add(this.labelXCountDown);
             base.Controls.Add(this.labelX2);
             base.Controls.Add(this.linkLabel1);
@@ -210,7 +210,7 @@ namespace SNSHelper.Kaixin001
             this.countDownTimer.Enabled = false;
             try
             {
-                this.pictureBox1.Image = (Image) this._utility.GetVerifyCode();
+                this.pictureBox1.Image = this._utility.GetVerifyCode();
             }
             catch (Exception)
             {
