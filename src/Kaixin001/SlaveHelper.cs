@@ -361,10 +361,10 @@ namespace SNSHelper.Kaixin001
                 errMsg = "糟糕，看起来这次购买失败了，可能为ACC错误";
                 return -3;
             }
-            string result1 = GetResult(ret);
+            string buyResult = GetResult(ret);
             // Only a '-' result counts as failure, so '+' and the no-element '*' case both go on
             // to read the new name, sex and price.
-            if (result1[0] != '-')
+            if (buyResult[0] != '-')
             {
                 int len;
                 string name = ContentHelper.GetMidString(ret, "<span class=\"sl\">", "<", out len);
@@ -380,7 +380,7 @@ namespace SNSHelper.Kaixin001
             else
             {
                 // The message without its sign character.
-                errMsg = result1.Substring(1);
+                errMsg = buyResult.Substring(1);
                 return 0;
             }
         }
@@ -518,7 +518,7 @@ namespace SNSHelper.Kaixin001
         /// the value search reports no further match through len. The action is appended to the
         /// site root.
         /// </summary>
-        private string DoRedirctPost(string content)
+        private string DoRedirectPost(string content)
         {
             int len;
             string action = ContentHelper.GetMidString(content, "action=", " ", out len);
@@ -588,9 +588,9 @@ namespace SNSHelper.Kaixin001
             if (result.Length <= 1)
             {
                 if (html.IndexOf("</form><script language=javascript>document.painform.submit();</script></body></html>") > 0)
-                    html = DoRedirctPost(html);
+                    html = DoRedirectPost(html);
                 if (html.IndexOf("</form><script language=javascript>document.painform.submit();</script></body></html>") > 0)
-                    html = DoRedirctPost(html);
+                    html = DoRedirectPost(html);
                
                 result = this.GetResult(html);
             }
@@ -615,9 +615,9 @@ namespace SNSHelper.Kaixin001
                 if (result.Length <= 1)
                 {
                     if (html.IndexOf("</form><script language=javascript>document.painform.submit();</script></body></html>") > 0)
-                        html = DoRedirctPost(html);
+                        html = DoRedirectPost(html);
                     if (html.IndexOf("</form><script language=javascript>document.painform.submit();</script></body></html>") > 0)
-                        html = DoRedirctPost(html);
+                        html = DoRedirectPost(html);
 
                     result = this.GetResult(html);
                 }

@@ -247,25 +247,25 @@ namespace SNSHelper.Kaixin001
                     // An existing record keeps answers for question ids outside this set, and the
                     // fifteen posted ids are overwritten. Afterwards it always holds the answers
                     // just sent.
-                    WallQA walQA = WallQAProvider.GetWallQAByID(uid);
-                    if (walQA == null)
+                    WallQA wallQA = WallQAProvider.GetWallQAByID(uid);
+                    if (wallQA == null)
                     {
-                        walQA = new WallQA();
-                        walQA.UID = uid;
-                        walQA.QADic = QADic;
-                        WallQAProvider.WallQAs.Add(walQA);
+                        wallQA = new WallQA();
+                        wallQA.UID = uid;
+                        wallQA.QADic = QADic;
+                        WallQAProvider.WallQAs.Add(wallQA);
                     }
                     else
                     {
                         foreach (int qid in QADic.Keys)
                         {
-                            if (!walQA.QADic.ContainsKey(qid))
+                            if (!wallQA.QADic.ContainsKey(qid))
                             {
-                                walQA.QADic.Add(qid, QADic[qid]);
+                                wallQA.QADic.Add(qid, QADic[qid]);
                             }
                             else
                             {
-                                walQA.QADic[qid] = QADic[qid];
+                                wallQA.QADic[qid] = QADic[qid];
                             }
                         }
                     }
