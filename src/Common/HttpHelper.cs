@@ -583,12 +583,12 @@ namespace SNSHelper.Common
 
                     // Non-302 responses are read and returned directly, with no throttle check and
                     // no DicHasF5 update.
-                    Stream stream2 = response.GetResponseStream();
-                    StreamReader sr = new StreamReader(stream2, encoding);
+                    Stream responseStream = response.GetResponseStream();
+                    StreamReader sr = new StreamReader(responseStream, encoding);
                     string html = sr.ReadToEnd();
 
                     sr.Close();
-                    stream2.Close();
+                    responseStream.Close();
                     return html;
                 }
                 catch(Exception ex)

@@ -115,7 +115,7 @@ namespace SNSHelper.Kaixin001
         public string GetReturnMsg(string myuid, string fname, string tname, SEX fsex)
         {
             string msg = string.Empty;
-            int tann = 0;
+            int stayCase = 0;
             // The case is worked out from the ids. When you are the landlord, a different guest
             // gives case 0 and yourself gives case 1; any other landlord gives case 2.
             if (tuid == myuid)
@@ -123,25 +123,25 @@ namespace SNSHelper.Kaixin001
                 if (fuid != myuid)
                 {
                     // 房东搬到自己家住啦
-                    tann = 0;
+                    stayCase = 0;
                 }
                 else
                 {
                     // 房东 原地不动，还是住自己家
-                    tann = 1;
+                    stayCase = 1;
                 }
             }
             else
             {
                 // t(赶房客)1房东搬到你家住啦
-                tann = 2;
+                stayCase = 2;
             }
             // For example, flag 3 with case 0 gives index 9, the not-enough-cash message, and flag
             // 0 with case 2 gives index 2. An index past the table leaves the message empty.
-            int flagNum = Convert.ToInt32(flag) * 3 + tann; //又分是成功入住还是赶走房客，各自对应三种情况
-            if (flagNum < StayHouseNewRetMsg.Length)
+            int msgIndex = Convert.ToInt32(flag) * 3 + stayCase; //又分是成功入住还是赶走房客，各自对应三种情况
+            if (msgIndex < StayHouseNewRetMsg.Length)
             {
-                msg = StayHouseNewRetMsg[flagNum].Replace("{cash}", cash).Replace("{staycash}", staycash).Replace("{fname}", fname + "(" + fuid + ")").Replace("{tname}", tname + "(" + tuid + ")").Replace("{fsex}", fsex == SEX.BOY ? "他" : "她");
+                msg = StayHouseNewRetMsg[msgIndex].Replace("{cash}", cash).Replace("{staycash}", staycash).Replace("{fname}", fname + "(" + fuid + ")").Replace("{tname}", tname + "(" + tuid + ")").Replace("{fsex}", fsex == SEX.BOY ? "他" : "她");
             }
             return msg;
         }

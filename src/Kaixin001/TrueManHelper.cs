@@ -197,8 +197,8 @@ namespace SNSHelper.Kaixin001
             }
 
             //获取verify
-            string stranger = httpHelper.GetHtml("http://www.kaixin001.com/!trueman/role.php");
-            verify = ContentHelper.GetVerifyCode(stranger);
+            string roleHtml = httpHelper.GetHtml("http://www.kaixin001.com/!trueman/role.php");
+            verify = ContentHelper.GetVerifyCode(roleHtml);
             if (string.IsNullOrEmpty(verify))
             {
                 throw new Exception("获取verify错误！");
@@ -239,10 +239,10 @@ namespace SNSHelper.Kaixin001
                 JsonObjectCollection col = (JsonObjectCollection)obj;
                 JsonObjectCollection hot = (JsonObjectCollection)col["hot"];
                 JsonObjectCollection menu = (JsonObjectCollection)col["menu"];
-                JsonObjectCollection stuts = (JsonObjectCollection)col["status"];
-                // hate is the menu's care array and inter its interaction array; both hold plain
+                JsonObjectCollection status = (JsonObjectCollection)col["status"];
+                // care is the menu's care array and inter its interaction array; both hold plain
                 // integer action ids.
-                JsonArrayCollection hate = (JsonArrayCollection)menu["care"];
+                JsonArrayCollection care = (JsonArrayCollection)menu["care"];
                 JsonArrayCollection inter = (JsonArrayCollection)menu["inter"];
                 // menuaction maps each interaction id, given as a property name, to its display
                 // name.
@@ -250,9 +250,9 @@ namespace SNSHelper.Kaixin001
                 JsonObjectCollection menuaction = (JsonObjectCollection)menuA["inter"];
                 trueManInfo = new TrueManInfo();
                 trueManInfo.roleId = JsonHelper.GetJsonIntegerValue(hot, "roleid");
-                trueManInfo.health = JsonHelper.GetJsonIntegerValue(stuts, "health");
-                trueManInfo.happyness = JsonHelper.GetJsonIntegerValue(stuts, "happyness");
-                trueManInfo.intimacy = JsonHelper.GetJsonIntegerValue(stuts, "intimacy");
+                trueManInfo.health = JsonHelper.GetJsonIntegerValue(status, "health");
+                trueManInfo.happyness = JsonHelper.GetJsonIntegerValue(status, "happyness");
+                trueManInfo.intimacy = JsonHelper.GetJsonIntegerValue(status, "intimacy");
                 // roleName is filled only for a positive id that TrueManObjects.Roles knows;
                 // otherwise it keeps its default.
                 if (trueManInfo.roleId > 0 && TrueManObjects.Roles.ContainsKey(trueManInfo.roleId))
@@ -261,7 +261,7 @@ namespace SNSHelper.Kaixin001
                 }
 
                 trueManInfo.cares = new List<int>();
-                foreach (JsonObject jType in hate)
+                foreach (JsonObject jType in care)
                 {
                     trueManInfo.cares.Add(JsonHelper.GetIntegerValue(jType));
                 }
