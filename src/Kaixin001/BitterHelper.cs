@@ -284,7 +284,7 @@ namespace SNSHelper.Kaixin001
             MatchCollection matches = Regex.Matches(result, "name=style value=\"([a-z]*)\"", RegexOptions.Singleline);
             foreach (Match match in matches)
             {
-                styleDict[match.Result("$1").ToString()] = true;
+                styleDict[match.Result("$1")] = true;
             }
 
             // No style options means the page is a refusal. Its embedded data object is parsed
@@ -316,7 +316,7 @@ namespace SNSHelper.Kaixin001
             matches = Regex.Matches(result, "name=position value=\"([a-z]*)\"", RegexOptions.Singleline);
             foreach (Match match in matches)
             {
-                positionDict[match.Result("$1").ToString()] = true;
+                positionDict[match.Result("$1")] = true;
             }
 
             // The requested style and position are kept only if the page offered them; otherwise a

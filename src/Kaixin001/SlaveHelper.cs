@@ -324,7 +324,7 @@ namespace SNSHelper.Kaixin001
             int resultCode;
             if (m.Success)
             {
-                resultCode = int.Parse(m.Result("$1").ToString());
+                resultCode = int.Parse(m.Result("$1"));
                 if (resultCode == 52)
                 {
                     errMsg = "现金不足";
