@@ -443,15 +443,13 @@ namespace SNSHelper.Kaixin001
             {
                 if (m.Success)
                 {
-                    {
-                        RoomFriend roomFriend = new RoomFriend();
-                        roomFriend.RoomID = room.RoomID;
-                        roomFriend.FriendID = Convert.ToInt32(m.Groups["fuid"].Value);
-                        roomFriend.FriendName = m.Groups["name"].Value;
-                        roomFriend.StayTimeDesc = m.Groups["staytime"].Value;
-                        roomFriend.StayTime = ContentHelper.TimeStr2Int(roomFriend.StayTimeDesc);
-                        room.RoomFriends.Add(roomFriend);
-                    }
+                    RoomFriend roomFriend = new RoomFriend();
+                    roomFriend.RoomID = room.RoomID;
+                    roomFriend.FriendID = Convert.ToInt32(m.Groups["fuid"].Value);
+                    roomFriend.FriendName = m.Groups["name"].Value;
+                    roomFriend.StayTimeDesc = m.Groups["staytime"].Value;
+                    roomFriend.StayTime = ContentHelper.TimeStr2Int(roomFriend.StayTimeDesc);
+                    room.RoomFriends.Add(roomFriend);
                 }
             }
             #endregion 朋友居住状态
@@ -468,7 +466,7 @@ namespace SNSHelper.Kaixin001
         {
             // Collects every distinct roomid in the user's game page, in order of first
             // appearance. An empty collection means no room links were found.
-            Collection<int> colrst = new Collection<int>();
+            Collection<int> roomIds = new Collection<int>();
             string html = httpHelper.GetHtml("http://www.kaixin001.com/!house/index.php?fuid=" + uid);
             string regstr = "roomid=(?<roomid>[0-9]+)";
             MatchCollection mcs = Regex.Matches(html, regstr);
@@ -481,12 +479,12 @@ namespace SNSHelper.Kaixin001
                     // an int, and those are skipped.
                     if (int.TryParse(m.Groups["roomid"].Value, out roomid))
                     {
-                        if (!colrst.Contains(roomid))
-                            colrst.Add(roomid);
+                        if (!roomIds.Contains(roomid))
+                            roomIds.Add(roomid);
                     }
                 }
             }
-            return colrst;
+            return roomIds;
         }
 
         /// <summary>
@@ -512,7 +510,7 @@ namespace SNSHelper.Kaixin001
             {
                 // If that is not found, it gathers the distinct room ids linked from the page and
                 // fetches each room page in turn.
-                Collection<int> colrst = new Collection<int>();
+                Collection<int> roomIds = new Collection<int>();
                 //<a href="javascript:goroom(*****)"><img
                 regstr = "roomid=(?<roomid>[0-9]+)";
                 MatchCollection mcs = Regex.Matches(html, regstr);
@@ -523,16 +521,16 @@ namespace SNSHelper.Kaixin001
                         int roomid = -1;
                         if (int.TryParse(m2.Groups["roomid"].Value, out roomid))
                         {
-                            if (!colrst.Contains(roomid))
-                                colrst.Add(roomid);
+                            if (!roomIds.Contains(roomid))
+                                roomIds.Add(roomid);
                         }
                     }
                 }
                 // Rooms are tried from the last id to the first. With ids [101, 205], room 205 is
                 // fetched before 101, and the first stay time found is returned.
-                for (int i = colrst.Count - 1; i >= 0; i--)
+                for (int i = roomIds.Count - 1; i >= 0; i--)
                 {
-                    int roomid = colrst[i];
+                    int roomid = roomIds[i];
                     html = httpHelper.GetHtml(string.Format("http://www.kaixin001.com/!house/index.php?fuid={0}&roomid={1}", fuid, roomid));
                     regstr = "已住(?<staytime>.*)</div>.*\\n.*>离开</a></div>";
                     m = Regex.Match(html, regstr);
